@@ -22,7 +22,7 @@ public static class Example
 		}
 	}
 
-	// Registers the scenes, as the scene files would hold them, and loads level 0.
+	// Registers the scenes, as the scene files would hold them, loads level 0 and runs its first frame.
 	public static void Start()
 	{
 		Host.Reset();
@@ -31,6 +31,7 @@ public static class Example
 		Host.Register("FreeRide", StageScene);
 		Host.Register("Parking", StageScene);
 		Host.Load(0);
+		Host.Frame();
 	}
 
 	static void TitleScene()
@@ -38,8 +39,8 @@ public static class Example
 		MainMenu menu = Add<MainMenu>("MainMenu");
 		menu.sound = true;
 		menu.gameObject.AddComponent<AudioSource>().Play();
-		Add<AdsControl>("AdsControl");
 		Add<NewBehaviourScript>("RateButton");
+		Add<AdsControl>("AdsControl");
 	}
 
 	static void GarageScene()
