@@ -102,11 +102,12 @@ public static class Example
 		return go;
 	}
 
-	// A new object with the component; its art fields get blank placeholders named Type.field.
+	// A new object with the component; a game script's art fields get blank placeholders named Type.field.
 	static T Add<T>(string name, bool active = true, GameObject parent = null) where T : Component
 	{
 		T c = Obj(name, active, parent).AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).Assembly == typeof(MainMenu).Assembly ? typeof(T).GetFields() : new FieldInfo[0])
+		if (typeof(T).Assembly != typeof(MainMenu).Assembly) return c;
+		foreach (FieldInfo f in typeof(T).GetFields())
 		{
 			string art = typeof(T).Name + "." + f.Name;
 			if (f.FieldType == typeof(GUIStyle)) f.SetValue(c, new GUIStyle { name = art });
