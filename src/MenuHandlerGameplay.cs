@@ -42,6 +42,7 @@ public class MenuHandlerGameplay : MonoBehaviour
 		Time.timeScale = 1.2f;
 
 		if(!PlayerPrefs.HasKey("PlayerVolume")) {
+			PlayerPrefs.SetInt("PlayerVolume", 1);
 			soundsOn = true;
 		}
 		else if(PlayerPrefs.GetInt("PlayerVolume") == 0) {

@@ -8,6 +8,7 @@ public class Oil : MonoBehaviour
 	private float[] defaultSlips;
 	private WheelFrictionCurve[] frictionCurves;
 	private RCCSkidmarks skidmarks;
+	private int slips;
 	
 	public float targetSlip = .25f;
 
@@ -24,13 +25,15 @@ public class Oil : MonoBehaviour
 	IEnumerator Slip () {
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		wheelColliders = player.GetComponentsInChildren<WheelCollider> ();
-		defaultSlips = new float[wheelColliders.Length];
+		if (slips++ == 0)
+			defaultSlips = new float[wheelColliders.Length];
 		frictionCurves = new WheelFrictionCurve[wheelColliders.Length];
 		
 		player.GetComponent<Rigidbody>().AddRelativeTorque (Vector3.up * 100000, ForceMode.Acceleration);
 
 		for (int i = 0; i < wheelColliders.Length; i++) {
-			defaultSlips[i] = wheelColliders[i].sidewaysFriction.stiffness;
+			if (slips == 1)
+				defaultSlips[i] = wheelColliders[i].sidewaysFriction.stiffness;
 			frictionCurves[i] = wheelColliders[i].sidewaysFriction;
 			frictionCurves[i].stiffness = targetSlip;
 			wheelColliders[i].sidewaysFriction = frictionCurves[i];
@@ -38,6 +41,8 @@ public class Oil : MonoBehaviour
 		}
 		
 		yield return new WaitForSeconds (2f);
+		if (--slips > 0)
+			yield break;
 		
 		for (int i = 0; i < wheelColliders.Length; i++) {
 			frictionCurves[i].stiffness = defaultSlips[i];

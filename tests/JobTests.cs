@@ -233,6 +233,10 @@ public class JobTests
 		Assert.Equal(4, wheels.Count(w => w.sidewaysFriction.stiffness == 0.25f && w.GetComponent<RCCWheelSkidmarks>().oilMarks));
 		Do("wait 0.5");
 		Assert.Equal(4, wheels.Count(w => w.sidewaysFriction.stiffness == 1 && !w.GetComponent<RCCWheelSkidmarks>().oilMarks));
+		Do("enter car0", "wait 1", "enter car0", "wait 1.5");
+		Assert.Equal(4, wheels.Count(w => w.sidewaysFriction.stiffness == 0.25f));
+		Do("wait 0.5");
+		Assert.Equal(4, wheels.Count(w => w.sidewaysFriction.stiffness == 1 && !w.GetComponent<RCCWheelSkidmarks>().oilMarks));
 	}
 
 	[Fact]
