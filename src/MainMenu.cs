@@ -84,8 +84,8 @@ public class MainMenu : MonoBehaviour
 		}
 		// Per-axis scale; on 1024x768 both become 0.5, so a 452-wide button draws 226 pixels wide.
 		// Other aspect ratios stretch unevenly.
-		this.scale.x = (float)Screen.width / this.originalWid;
-		this.scale.y = (float)Screen.height / this.originalHeig;
+		this.scale.x = Screen.width / this.originalWid;
+		this.scale.y = Screen.height / this.originalHeig;
 		this.scale.z = 1f;
 		// Saved so the scaling does not leak into other OnGUI scripts drawing after this one.
 		Matrix4x4 matrix = GUI.matrix;
@@ -129,7 +129,6 @@ public class MainMenu : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2f);
 		this.showAds();
-		yield break;
 	}
 
 	private void showAds()

@@ -21,8 +21,8 @@ public class NewBehaviourScript : MonoBehaviour
 	private void OnGUI()
 	{
 		// Same 2048x1536 design space as the main menu, so this button lines up with it.
-		this.scale.x = (float)Screen.width / this.originalWidth;
-		this.scale.y = (float)Screen.height / this.originalHeight;
+		this.scale.x = Screen.width / this.originalWidth;
+		this.scale.y = Screen.height / this.originalHeight;
 		this.scale.z = 1f;
 		// Restored afterwards so the scaling does not affect other GUI drawn later.
 		Matrix4x4 matrix = GUI.matrix;
