@@ -78,10 +78,10 @@ public class MenuHandlerGameplay : MonoBehaviour
 			Time.timeScale = 0;
 			optionsMenuOn = true;
 
-			foreach(AudioSource musik in speakers)
+			foreach(AudioSource speaker in speakers)
 			{
-    			if (musik.GetComponent<Soundtracks>() == null) {
-					musik.enabled = false;
+    			if (speaker.GetComponent<Soundtracks>() == null) {
+					speaker.enabled = false;
 				}
 			}
 		}
