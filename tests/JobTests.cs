@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/jobs.md, through the example's scenes, then the branches they rest on.
+// One short test for each thing the scripts do, through the example's scenes, then the branches they rest on.
 public class JobTests
 {
 	public JobTests() => Example.Start();
